@@ -1,0 +1,15 @@
+namespace Pathfinding {
+	public interface IPathModifier {
+		int Priority { get; set; }
+
+		/// <summary>
+		/// input and output are ModifierData flags for the path forms read and produced.
+		/// </summary>
+		ModifierData input { get; }
+		ModifierData output { get; }
+
+		void ApplyOriginal(Path p);
+		void Apply(Path p, ModifierData source);
+		void PreProcess(Path p);
+	}
+}
