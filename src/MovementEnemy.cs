@@ -92,6 +92,8 @@ public class MovementEnemy : MovementBase
 
         if(target)
         {
+            // The return to spawn starts returnToStartDelay after the last frame with a target.
+            returnToStartTime = Time.time + returnToStartDelay;
             float distance = Vector3.Distance(target.transform.position, transform.position);
             if(distance > attentionRange)
             {
@@ -139,9 +141,7 @@ public class MovementEnemy : MovementBase
         TargetPlayer();
         if (!target)
         {
-            // This sets when the return to spawn starts. Pursuit music is asked to stop only if
-            // this enemy was aggressive.
-            returnToStartTime = Time.time + returnToStartDelay;
+            // Pursuit music is asked to stop only if this enemy was aggressive.
             if(aggressive && MusicControl.Instance)
             {
                 MusicControl.Instance.StoppedPursuit();
