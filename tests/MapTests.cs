@@ -10,16 +10,14 @@ public class MapTests
 		return new Directions { left = new Dir(Dir.Left, left, false), right = new Dir(Dir.Right, right, false), up = new Dir(Dir.Up, up, false), down = new Dir(Dir.Down, down, false) };
 	}
 
-	static bool[] Walkable(Directions d) { return d.All.Select(s => s.walkable).ToArray(); }
-
 	[Fact]
 	public void TurnsAndInversionsMoveSidesAndShareThem()
 	{
 		var dirs = Sides(true, false, false, false);
 		var turned = dirs.TurnedBy90();
-		Assert.Equal(new[] { false, false, true, false }, Walkable(turned));
+		Assert.Equal(new[] { false, false, true, false }, Play.Walkable(turned));
 		Assert.Same(dirs.left, turned.up);
-		Assert.Equal(new[] { false, true, false, false }, Walkable(dirs.InvertedDirs));
+		Assert.Equal(new[] { false, true, false, false }, Play.Walkable(dirs.InvertedDirs));
 		Assert.Same(dirs.left, dirs.InvertedDirs.right);
 	}
 
@@ -32,7 +30,7 @@ public class MapTests
 			var template = wanted;
 			for (int i = 0; i < turns; i++) template = template.TurnedBy90();
 			var placed = template.ApplyRotation(Quaternion.Euler(0, turns * -90, 0));
-			Assert.Equal(Walkable(wanted), Walkable(placed));
+			Assert.Equal(Play.Walkable(wanted), Play.Walkable(placed));
 		}
 	}
 
@@ -49,8 +47,7 @@ public class MapTests
 		Play.Empty(3);
 		var map = new GameObject("Map").AddComponent<MapGenerator>();
 		Play.Frames(60);
-		var spots = Enumerable.Range(0, MapGenerator.mapSize * MapGenerator.mapSize)
-			.Select(i => map.GetAt(new Int3(i % MapGenerator.mapSize, 0, i / MapGenerator.mapSize))).Where(s => s != null).ToList();
+		var spots = Play.Spots(map);
 		Assert.True(spots.Count >= 14);
 		Assert.Equal(1, map.Start.directions.Count);
 		foreach (var spot in spots)
