@@ -4,8 +4,8 @@ public class Character : MonoBehaviour
 {
 	public void Awake()
 	{
-		// Random.value can return exactly 1, and only then is a female name chosen.
-		name = Random.value < 1 ? NameGenerator.GetRandomNameMale() : NameGenerator.GetRandomNameFemale();
+		// Either table, male or female, is chosen with even chance.
+		name = Random.value < 0.5f ? NameGenerator.GetRandomNameMale() : NameGenerator.GetRandomNameFemale();
 	}
 
 	public void Update()

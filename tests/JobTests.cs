@@ -229,6 +229,30 @@ public class JobTests
 	}
 
 	[Fact]
+	public void ADrawOfAHalfOrMoreGivesAFemaleNameAndBelowAMaleOne()
+	{
+		Play.Level0(1);
+		var character = MovementControl.crew[0].GetComponent<Character>();
+		foreach (bool female in new[] { true, false })
+		{
+			int seed = Enumerable.Range(0, 100).First(s => { Random.seed = s; return Random.value >= 0.5f == female; });
+			Random.seed = seed;
+			character.Awake();
+			string femaleName = AfterOneDraw(seed, NameGenerator.GetRandomNameFemale);
+			string maleName = AfterOneDraw(seed, NameGenerator.GetRandomNameMale);
+			Assert.NotEqual(femaleName, maleName);
+			Assert.Equal(female ? femaleName : maleName, character.name);
+		}
+	}
+
+	static string AfterOneDraw(int seed, System.Func<string> name)
+	{
+		Random.seed = seed;
+		float draw = Random.value;
+		return name();
+	}
+
+	[Fact]
 	public void F5AndFire3ReloadTheLevelAndEscapeQuits()
 	{
 		Play.Level0(1);
