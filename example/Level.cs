@@ -36,9 +36,10 @@ public static class Level
 		return new[] { Child(model, "Arm L", new Vector3(-0.5f, 1, 0)), Child(model, "Arm R", new Vector3(0.5f, 1, 0)) };
 	}
 
-	static T Prefab<T>(Component part) where T : Component
+	static T Prefab<T>(T part) where T : Component
 	{
-		return Engine.Prefab(part.gameObject).GetComponent<T>();
+		Engine.Prefab(part.gameObject);
+		return part;
 	}
 
 	static void Body(GameObject go)
@@ -65,7 +66,7 @@ public static class Level
 		attackable.soundDeath = Clips("monster death");
 		go.AddComponent<AIFollower>();
 		Body(go);
-		return Prefab<Spawnable>(spawnable);
+		return Prefab(spawnable);
 	}
 
 	static Spawnable Treasure(string name, float treasure)
@@ -81,35 +82,34 @@ public static class Level
 		var arrow = new GameObject("Arrow").AddComponent<Projectile>();
 		arrow.layerMask = 1 << LayerMask.NameToLayer("Default");
 		arrow.gameObject.AddComponent<Rigidbody>();
-		Arrow = Engine.Prefab(arrow.gameObject);
+		Arrow = Prefab(arrow).gameObject;
 
 		var coin = new GameObject("Coin").AddComponent<Coin>();
 		coin.gameObject.AddComponent<Rigidbody>();
 		coin.gameObject.AddComponent<CapsuleCollider>().radius = 0.3f;
-		Coin = Engine.Prefab(coin.gameObject);
+		Coin = Prefab(coin).gameObject;
 
-		PathEnd = Engine.Prefab(new GameObject("Path End"));
-		PathEnd.AddComponent<DestroyMe>();
+		PathEnd = Prefab(new GameObject("Path End").AddComponent<DestroyMe>()).gameObject;
 
 		Chest = Treasure("Chest", 1);
 		var chest = Chest.gameObject.AddComponent<Chest>();
 		chest.coinPrefab = Coin.GetComponent<Coin>();
 		chest.lid = Child(chest, "Lid", new Vector3(0, 1, 0));
-		Chest = Prefab<Spawnable>(Chest);
+		Prefab(Chest);
 
 		Key = Treasure("Key", 1);
 		var item = Key.gameObject.AddComponent<Item>();
 		item.minimapIcon = Child(item, "Minimap Icon", new Vector3(0, 5, 0)).gameObject;
 		Key.gameObject.AddComponent<Rotator>().targets = new[] { Child(item, "Model", Vector3.up) };
-		Key = Prefab<Spawnable>(Key);
+		Prefab(Key);
 
 		Monster = Creature("Monster", 0.5f, 10);
 		Npc = Creature("Npc", 0, 10);
 		Dragon = Creature("Dragon", 1, 30);
-		Deco = Prefab<Spawnable>(new GameObject("Deco").AddComponent<Spawnable>());
+		Deco = Prefab(new GameObject("Deco").AddComponent<Spawnable>());
 		var obstacle = new GameObject("Obstacle").AddComponent<Spawnable>();
 		obstacle.obstacle = 1;
-		Obstacle = Prefab<Spawnable>(obstacle);
+		Obstacle = Prefab(obstacle);
 	}
 
 	static Tile Template(string name, bool left, bool right, bool up, bool down)

@@ -44,12 +44,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>Makes go and its children an asset: out of the scene, never woken or updated, kept across loads.</summary>
-		public static GameObject Prefab(GameObject go)
+		public static void Prefab(GameObject go)
 		{
 			go.asset = true;
 			objects.Remove(go);
 			foreach (var child in go.transform.children) Prefab(child.gameObject);
-			return go;
 		}
 
 		public static void Frame()

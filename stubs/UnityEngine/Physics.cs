@@ -16,7 +16,6 @@ namespace UnityEngine
 		public Vector3 center;
 
 		internal Vector3 Middle { get { return transform.position + center; } }
-		internal bool Live { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class CapsuleCollider : Collider { }
