@@ -37,16 +37,21 @@ public static class Program
 		}
 	}
 
+	/// <summary>The clip of the loudest music track playing, or null.</summary>
+	public static string Music()
+	{
+		return MusicControl.Instance.musics.Where(m => m.source.isPlaying).OrderBy(m => -m.source.volume).Select(m => m.clip.name).FirstOrDefault();
+	}
+
 	public static string Status()
 	{
 		var active = MovementControl.activeControlled;
 		var crew = UnityEngine.Object.FindObjectsOfType<MovementControl>().Select(c => c.name + " " + c.GetComponent<Attackable>().health);
 		var monsters = UnityEngine.Object.FindObjectsOfType<MovementEnemy>().Where(m => !m.Dead).ToArray();
-		var music = MusicControl.Instance.musics.Where(m => m.source.isPlaying).OrderBy(m => -m.source.volume).Select(m => m.clip.name).FirstOrDefault();
 		return string.Format(CultureInfo.InvariantCulture, "t={0:F2} active={1} at {2} tile {3} | crew: {4} | arrows {9} | score {5} | monsters {6}, aggressive {7} | music {8}",
 			Time.time, active ? active.name : "none", active ? active.transform.position.ToString() : "-",
 			active && active.Tile ? active.Tile.pos.x + "," + active.Tile.pos.z : "-", string.Join(", ", crew),
-			Score.Instance ? Score.Instance.amount : 0, monsters.Length, monsters.Count(m => m.Aggressive), music ?? "none",
+			Score.Instance ? Score.Instance.amount : 0, monsters.Length, monsters.Count(m => m.Aggressive), Music() ?? "none",
 			UnityEngine.Object.FindObjectsOfType<Projectile>().Length);
 	}
 }

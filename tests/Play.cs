@@ -73,6 +73,6 @@ static class Play
 
 	public static string Music()
 	{
-		return MusicControl.Instance.musics.Where(m => m.source.isPlaying).OrderBy(m => -m.source.volume).First().clip.name;
+		return Program.Music();
 	}
 }
