@@ -73,6 +73,8 @@ static class Play
 
 	public static string Music()
 	{
-		return Program.Music();
+		string playing = Program.Music();
+		Xunit.Assert.NotNull(playing);
+		return playing;
 	}
 }
