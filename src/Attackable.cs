@@ -74,7 +74,7 @@ public class Attackable : MonoBehaviour
     {
         get
         {
-            return movement.model;
+            return movement ? movement.model : null;
         }
     }
 
@@ -194,7 +194,8 @@ public class Attackable : MonoBehaviour
         if (canBleed)
             ParticlesFight.SpawnBlood(transform.position + Vector3.up * 2, Random.Range(5, 10));
         soundDeath.Play(transform.position);
-        movement.Die();
+        if (movement)
+            movement.Die();
     }
 
     public void ShowWeapon(bool show)

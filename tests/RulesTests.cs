@@ -23,6 +23,12 @@ public class RulesTests
 		Assert.Equal(8, body.health);
 		body.Damage(-5);
 		Assert.Equal(8, body.health);
+
+		var post = new GameObject("Post").AddComponent<Attackable>();
+		post.soundHurt = post.soundDeath = body.soundDeath;
+		Play.Frames(1);
+		post.Damage(20);
+		Assert.False(post.Alive);
 	}
 
 	[Fact]
