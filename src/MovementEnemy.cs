@@ -35,11 +35,11 @@ public class MovementEnemy : MovementBase
         anger.Play(transform.position);
 
         aggressive = true;
+        target = MovementControl.activeControlled.GetComponent<Attackable>();
         if(MusicControl.Instance)
         {
             MusicControl.Instance.StartedPursuit();
         }
-        target = MovementControl.activeControlled.GetComponent<Attackable>();
         // Attention stretches to the current distance plus 5, so an enemy angered from far away
         // does not at once drop the target it just got.
         attentionRange = Vector3.Distance(transform.position, target.transform.position) + 5;

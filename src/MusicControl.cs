@@ -52,14 +52,16 @@ public class MusicControl : MonoBehaviour
         {
             return;
         }
-        if (current != null && tile.Mood == current.mood)
+        Mood mood = InPurchase ? Mood.Battle : tile.Mood;
+        if (current != null && mood == current.mood)
         {
             return;
         }
 
-        // Picks a random track among those that match the tile's mood.
+        // Picks a random track among those that match the mood: battle during a pursuit, else the
+        // tile's.
         Music newMusic = (from m in musics
-                         where m.mood == tile.Mood
+                         where m.mood == mood
                          select m).Random();
 
         // Stopping a running fade and silencing every track except the outgoing and incoming ones

@@ -202,6 +202,12 @@ public class JobTests
 		Play.Frames(31);
 		Assert.Equal("Standard music", Play.Music());
 
+		var far = Play.Place(Level.Monster, new Vector3(15, 0, 0));
+		Play.Frames(1);
+		far.GetComponent<Attackable>().Damage(1);
+		Play.Frames(31);
+		Assert.Equal("Battle music", Play.Music());
+
 		var clip = CentralSound.Instance.samples.coin[0];
 		var sound = CentralSound.Instance.Play(clip);
 		Assert.Equal(0.5f, sound.volume);
