@@ -18,7 +18,7 @@ public class RandomTexture : MonoBehaviour {
 
     public void ChangeClothesColor(Color color1, Color color2)
     {
-        renderer.material.SetColor( 1, color1 );
-        renderer.material.SetColor( 2, color2 );
+        renderer.material.SetColor( "_Color1", color1 );
+        renderer.material.SetColor( "_Color2", color2 );
     }
 }

@@ -46,8 +46,8 @@ public class PartsTests
 		Assert.Contains(renderers[0].material.mainTexture, textures);
 		Assert.Same(renderers[0].material.mainTexture, renderers[1].material.mainTexture);
 		clothes.ChangeClothesColor(Color.red, Color.blue);
-		Assert.Equal(Color.red, clothes.renderer.material.GetColor(1));
-		Assert.Equal(Color.blue, clothes.renderer.material.GetColor(2));
+		Assert.Equal(Color.red, clothes.renderer.material.GetColor("_Color1"));
+		Assert.Equal(Color.blue, clothes.renderer.material.GetColor("_Color2"));
 
 		var focus = new GameObject("Focus").AddComponent<Focus>();
 		var tile = new GameObject("Tile");

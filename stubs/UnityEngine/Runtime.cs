@@ -117,10 +117,10 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<int, Color> colors = new Dictionary<int, Color>();
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Texture mainTexture;
-		public void SetColor(int nameID, Color color) { colors[nameID] = color; }
-		public Color GetColor(int nameID) { Color c; colors.TryGetValue(nameID, out c); return c; }
+		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
+		public Color GetColor(string propertyName) { Color c; colors.TryGetValue(propertyName, out c); return c; }
 	}
 
 	public class Renderer : Component
