@@ -35,13 +35,13 @@ public class Projectile : MonoBehaviour {
 	    {
 	        Debug.DrawRay(transform.position, transform.forward * distance);
 	        var hits = Physics.RaycastAll(transform.position, transform.forward, distance, layerMask);
+	        System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 
 	        //apply collision - stop
 	        if (hits.Length > 0)
 	        {
-	            // Disabling the component stops Update, so the arrow hits and deals damage only
-	            // once.
-	            enabled = false;
+	            // The velocity is zeroed below, so no ray is cast again and the arrow hits and deals
+	            // damage only once.
 	            transform.parent = hits[0].transform;
 	            transform.position = hits[0].point;
 
