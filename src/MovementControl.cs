@@ -138,8 +138,8 @@ public class MovementControl : MovementBase
     }
 
     /// <summary>
-    /// Wraps the index to 0 past the end. The old member goes back to the "Player" layer and the
-    /// new one takes "Moving" and stops following.
+    /// Wraps the index to 0 past the end. A living old member goes back to the "Player" layer and
+    /// the new one takes "Moving" and stops following.
     /// </summary>
     private static void NextCrewMember()
     {
@@ -152,7 +152,8 @@ public class MovementControl : MovementBase
             crewIndex = 0;
         }
 
-        activeControlled.gameObject.layer = LayerMask.NameToLayer("Player");
+        if (!activeControlled.Dead)
+            activeControlled.gameObject.layer = LayerMask.NameToLayer("Player");
 
         activeControlled = crew[crewIndex];
 
