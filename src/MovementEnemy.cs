@@ -88,7 +88,7 @@ public class MovementEnemy : MovementBase
 
     protected override void AIStuff()
     {
-        LostLargetCheck();
+        LostTargetCheck();
 
         if(target)
         {
@@ -100,7 +100,7 @@ public class MovementEnemy : MovementBase
                 // Once the target leaves attention range the check runs again, so another crew
                 // member that is still in range can be picked up at once.
                 target = null;
-                LostLargetCheck();
+                LostTargetCheck();
 
                 return;
             }
@@ -126,7 +126,7 @@ public class MovementEnemy : MovementBase
         }
     }
 
-    private void LostLargetCheck()
+    private void LostTargetCheck()
     {
         if (target && target.Alive)
         {
@@ -155,7 +155,7 @@ public class MovementEnemy : MovementBase
 
         if(target == null || target.Alive == false)
         {
-            LostLargetCheck();
+            LostTargetCheck();
             Debug.LogWarning("uh oh...");
             return;
         }
@@ -178,7 +178,7 @@ public class MovementEnemy : MovementBase
     {
         if (!target) return;
         target.Damage(amount);
-        LostLargetCheck();
+        LostTargetCheck();
     }
 
     private void TargetPlayer()

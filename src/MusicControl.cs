@@ -48,11 +48,11 @@ public class MusicControl : MonoBehaviour
     public void OnEnterTile(Tile tile)
     {
         // While a pursuit is active, battle music keeps playing whatever tile is entered.
-        if(current != null && current.mood == Mood.Battle && InPurchase)
+        if(current != null && current.mood == Mood.Battle && InPursuit)
         {
             return;
         }
-        Mood mood = InPurchase ? Mood.Battle : tile.Mood;
+        Mood mood = InPursuit ? Mood.Battle : tile.Mood;
         if (current != null && mood == current.mood)
         {
             return;
@@ -79,7 +79,7 @@ public class MusicControl : MonoBehaviour
         
         StartCoroutine(FadeSequence(oldMusic, newMusic));
     }
-    public bool InPurchase
+    public bool InPursuit
     {
         get
         {
@@ -92,14 +92,14 @@ public class MusicControl : MonoBehaviour
 
     public void StoppedPursuit()
     {
-        if (!InPurchase)
+        if (!InPursuit)
         {
             OnEnterTile(MovementControl.activeControlled.Tile);
         }
     }
     public void StartedPursuit()
     {
-        if (InPurchase)
+        if (InPursuit)
         {
             OnEnterTile(MovementControl.activeControlled.Tile);
         }

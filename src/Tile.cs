@@ -27,11 +27,11 @@ public class Tile : MonoBehaviour {
     public Mood Mood {
         get
         {
-            var el = GetComponentsInChildren<SpawnPoint>();
+            var spawns = GetComponentsInChildren<SpawnPoint>();
             // Only things that are spawned, alive and aggressive count as danger.
-            float danger = el.Sum(s => (s.spawned && s.spawned.Alive && s.spawned.Aggressive) ? s.spawned.danger : 0);
-            float treasure = el.Sum(s => s.spawned ? s.spawned.treasure : 0);
-            float obstacle = el.Sum(s => s.spawned ? s.spawned.obstacle : 0);
+            float danger = spawns.Sum(s => (s.spawned && s.spawned.Alive && s.spawned.Aggressive) ? s.spawned.danger : 0);
+            float treasure = spawns.Sum(s => s.spawned ? s.spawned.treasure : 0);
+            float obstacle = spawns.Sum(s => s.spawned ? s.spawned.obstacle : 0);
 
             // Battle wins over Happy. Happy needs spawned treasure totalling more than 0.5.
             if (danger > 0) return Mood.Battle;
