@@ -10,10 +10,10 @@ public class Directions
 	/// </summary>
 	internal int turnsRequired;
 
-	public Dir left = new Dir(new GGJ.Int3(-1, 0, 0) , false, false);
-	public Dir right = new Dir(new GGJ.Int3(1, 0, 0) , false, false);
-	public Dir up = new Dir(new GGJ.Int3(0,0, 1) , false, false);
-	public Dir down = new Dir(new GGJ.Int3(0, 0, -1) , false, false);
+	public Dir left = new Dir(Dir.Left, false, false);
+	public Dir right = new Dir(Dir.Right, false, false);
+	public Dir up = new Dir(Dir.Up, false, false);
+	public Dir down = new Dir(Dir.Down, false, false);
 
 	public Directions() {}
 
@@ -37,10 +37,10 @@ public class Directions
 	{
 		get {
 			return new Directions() {
-				left = new Dir(new GGJ.Int3(-1, 0, 0) , true, false),
-				right = new Dir(new GGJ.Int3(1, 0, 0) , true, false),
-				up = new Dir(new GGJ.Int3(0,0, 1) , true, false),
-				down = new Dir(new GGJ.Int3(0, 0, -1) , true, false)
+				left = new Dir(Dir.Left, true, false),
+				right = new Dir(Dir.Right, true, false),
+				up = new Dir(Dir.Up, true, false),
+				down = new Dir(Dir.Down, true, false)
 				};
 		}
 	}

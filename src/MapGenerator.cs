@@ -150,10 +150,10 @@ public class MapGenerator : MonoBehaviour
 
 			if(walkable)
 			{
-				Debug.DrawLine(spot.pos.ToVector3 * 40, (spot.pos + newDir.offset).ToVector3 * 40, Color.green, 100);
+				Debug.DrawLine(spot.pos.ToVector3 * Tile.size, (spot.pos + newDir.offset).ToVector3 * Tile.size, Color.green, 100);
 			}
 			else
-				Debug.DrawLine(spot.pos.ToVector3 * 40, (spot.pos + newDir.offset).ToVector3 * 40, Color.red, 1);
+				Debug.DrawLine(spot.pos.ToVector3 * Tile.size, (spot.pos + newDir.offset).ToVector3 * Tile.size, Color.red, 1);
 
 		}
 
@@ -268,10 +268,10 @@ public class MapGenerator : MonoBehaviour
 	private void DrawSpot (TileSpot spot)
 	{
 		// Each grid cell is drawn 40 world units wide.
-		var pos = spot.pos.ToVector3 * 40;
+		var pos = spot.pos.ToVector3 * Tile.size;
 		
 		Gizmos.color = Color.blue;
-		Gizmos.DrawWireCube(pos, new Vector3(40, 5, 40));
+		Gizmos.DrawWireCube(pos, new Vector3(Tile.size, 5, Tile.size));
 		Tile.Draw(spot.directions, spot.rotation, pos);
 	}
 }

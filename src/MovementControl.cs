@@ -27,7 +27,7 @@ public class MovementControl : MovementBase
         offset.y = 0;
         // Start tile coordinates scale by 40 to world units; the flat random offset of up to 2
         // units keeps crew members from spawning inside each other.
-        transform.position = (pos.ToVector3 * 40) + offset;
+        transform.position = (pos.ToVector3 * Tile.size) + offset;
         InitializeAxis();
 
         // The first crew member to wake becomes the one the player steers; every later one follows
