@@ -28,7 +28,7 @@ public class Chest : MonoBehaviour {
 			// Each coin waits 0.05 s, so 5 to 14 coins take 0.25 to 0.7 s.
 			while(Time.time < next)
 				yield return null;
-			var coin = Instantiate(coinPrefab, transform.position, Quaternion.Euler(Random.insideUnitSphere*360)) as Coin;
+			Instantiate(coinPrefab, transform.position, Quaternion.Euler(Random.insideUnitSphere*360));
             coinCount--;
         }
 

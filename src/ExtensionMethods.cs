@@ -75,7 +75,7 @@ public static class ExtensionMethods
 
 	public static IEnumerable<T> Shuffle<T>(this IEnumerable<T> objects)
 	{
-		//1. copy array
+		// copy array
 		var array = objects.ToArray();
 		int n = array.Length;
 
@@ -109,7 +109,6 @@ public static class ExtensionMethods
 	/// </summary>
 	public static IEnumerable<TElement> Occurences<TElement, TProperty>(this IEnumerable<TElement> objects, Func<int, bool> comparison, Func<TElement, TProperty> propertySelector)
 	{
-		var comp = Enumerable.GroupBy(objects, propertySelector).Where(g => comparison(g.Count()));
-		return comp.SelectMany(x => x);
+		return objects.GroupBy(propertySelector).Where(g => comparison(g.Count())).SelectMany(x => x);
 	}
 }

@@ -94,7 +94,7 @@ public class MapGenerator : MonoBehaviour
 
 		// Branching gets less likely as open grows; with branchChance 0.2 and two open spots, 2 *
 		// 0.8 = 1.6 clamps to 1, so chance is 0.
-		float chance = Random.Range(0, 1f - Mathf.Clamp01( (float)open.Count * (1f-branchChance)) );
+		float chance = Random.Range(0, 1f - Mathf.Clamp01( open.Count * (1f-branchChance)) );
 
 		// Counts tiles already made plus those queued.
 		int countWanted = created.Count + open.Count;

@@ -119,8 +119,7 @@ public class MovementControl : MovementBase
             // direction and from the steered member's tile.
             foreach(MovementControl crewMember in crew)
             {
-                Vector3 dir = lastInputDir;
-                crewMember.StartCoroutine(crewMember.ShootSequence(dir, Tile));
+                crewMember.StartCoroutine(crewMember.ShootSequence(lastInputDir, Tile));
             }
         }
         if(Input.GetButtonDown("Fire2"))
@@ -188,9 +187,7 @@ public class MovementControl : MovementBase
     {
         Int3 pos = Tile.WorldToPos(position);
 
-        Tile newTile = TileGenerator.Instance.Generate(pos);
-
-        return newTile;
+        return TileGenerator.Instance.Generate(pos);
     }
 
     IEnumerator NextTileSequence(Tile previous, Tile next)

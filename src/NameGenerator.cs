@@ -213,10 +213,9 @@ static class NameGenerator
     }
     private static KeyValuePair<string, float>[] GetChances(string[] letters, Dictionary<string, float> chances)
     {
-        KeyValuePair<string, float>[] result = (from c in chances
-                                                where letters.Contains(c.Key)
-                                                select c).ToArray();
-        return result;
+        return (from c in chances
+                where letters.Contains(c.Key)
+                select c).ToArray();
     }
 
     private static string GetVowel(Dictionary<string, float> chances)

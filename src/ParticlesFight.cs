@@ -19,26 +19,22 @@ public class ParticlesFight : MonoBehaviour
 
     public static void SpawnDust(Vector3 pos, int amount = 1)
     {
-        ParticleSystem ps = Instance.systemDust;
-        SpawnParticle(ps,  pos, amount);
+        SpawnParticle(Instance.systemDust, pos, amount);
     }
 
     public static void SpawnSpark(Vector3 pos, int amount = 1)
     {
-        ParticleSystem ps = Instance.systemSparks;
-        SpawnParticle(ps, pos, amount);
+        SpawnParticle(Instance.systemSparks, pos, amount);
     }
 
     public static void SpawnBlood(Vector3 pos, int amount = 1)
     {
-        ParticleSystem ps = Instance.systemBlood;
-        SpawnParticle(ps, pos, amount);
+        SpawnParticle(Instance.systemBlood, pos, amount);
     }
 
     public static void SpawnBling(Vector3 pos, int amount = 1)
     {
-        ParticleSystem ps = Instance.systemBling;
-        SpawnParticle(ps, pos, amount);
+        SpawnParticle(Instance.systemBling, pos, amount);
     }
 
     /// <summary>
@@ -47,7 +43,7 @@ public class ParticlesFight : MonoBehaviour
     /// </summary>
     private static void SpawnParticle(ParticleSystem ps,  Vector3 pos, int amount = 1)
     {
-        ps.transform.position = (pos);
+        ps.transform.position = pos;
         ps.Emit(amount);
     }
 }

@@ -19,7 +19,7 @@ public class Projectile : MonoBehaviour {
 	    {
 	        Destroy(gameObject);
 	        if (Random.value > 0.6f)
-	            ExtensionMethods.Play(CentralSound.Instance.samples.arrowHit, transform.position);
+	            CentralSound.Instance.samples.arrowHit.Play(transform.position);
 	        return;
 	    }
 
@@ -56,7 +56,7 @@ public class Projectile : MonoBehaviour {
 	            rigidbody.isKinematic = true;
 
 	            if (Random.value > 0.6f)
-	                ExtensionMethods.Play(CentralSound.Instance.samples.arrowHit, transform.position);
+	                CentralSound.Instance.samples.arrowHit.Play(transform.position);
 
 	            Attackable hitTarget = null;
 	            // Every Attackable along the ray takes damage, not just the first hit.

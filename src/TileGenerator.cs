@@ -85,7 +85,7 @@ public class TileGenerator : MonoBehaviour {
 		tile.transform.position = pos.ToVector3 * Tile.size;
 		tile.pos = pos;
 		// Three recorded turns give -270 degrees about Y.
-		tile.transform.rotation = Quaternion.Euler (0, (int)choice.Value * -90, 0);//gamegym format to unity one
+		tile.transform.rotation = Quaternion.Euler (0, choice.Value * -90, 0);//gamegym format to unity one
 		tile.gameObject.SetActive(true);
 
         return tile;
