@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job, through level 0 as the example builds it.</summary>
-public class JobTests
+/// <summary>Play through level 0 as the example builds it.</summary>
+public class GameTests
 {
 	[Fact]
 	public void ATooSmallPlanReloadsTheLevel()
